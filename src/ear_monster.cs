@@ -1,0 +1,86 @@
+using UnityEngine;
+
+public class ear_monster : NBMonster {
+
+	/////////////Variables////////////
+
+	private Vector2 lastPlayerPos;
+	private float maxSpeed;
+	/// <summary>
+	/// Starting at -1.9 keeps Time.time minus it at 1.9 or more, past the 1.8 s window, so no
+	/// bubble shows at start.
+	/// </summary>
+	private float guiDialogMessage = -1.9f;
+	
+	void Start () {
+		maxSpeed = 0.1f + Random.value * 0.1f;
+	}
+
+	void Update () {
+		var heroTransform = hero.transform.position;
+		var pos = this.transform.position; //ear
+		
+		if (pos.y > 2)
+		{
+			Debug.DrawLine(pos, new Vector3(pos.x, 0, pos.z), Color.black, .01f);
+		}
+		
+		Vector3 newRayDirection = heroTransform - pos;
+		
+		float baby_Angry = baby.curAngry;
+		
+		float attackDistance = 5f;
+		float distance = Vector3.Distance(heroTransform, pos);
+		// Compares x and y (height) only, so movement purely along z is not seen as moving.
+		bool playerMoved = Mathf.Abs(lastPlayerPos.y - heroTransform.y) > 0.01f || Mathf.Abs(lastPlayerPos.x - heroTransform.x) > 0.01f;
+		bool attack = distance < attackDistance && playerMoved;
+		
+		if (baby_Angry <= 1.5f || attack) {
+			if (attack) {
+				baby_Angry = .1f;
+			}
+			
+			Debug.DrawLine(pos, heroTransform, Color.red, .01f);
+			
+			// E.g. anger 0.5 gives 1.0 times maxSpeed and anger 1.5 gives zero. An attack uses
+			// 0.1, which gives 1.4.
+			float maxSpeedByDifficulty = maxSpeed * (1.5f - baby_Angry);
+			
+			// The direction is not normalized, so the pull grows with distance.
+			this.GetComponent<Rigidbody>().AddForce(newRayDirection * Time.deltaTime * maxSpeedByDifficulty * 100f);
+			
+			base.OnAngry();
+		} else {
+			base.OnNormal();
+		}
+		
+		lastPlayerPos.x = heroTransform.x;
+		lastPlayerPos.y = heroTransform.y;
+	}
+	
+	void OnTriggerEnter(Collider collider)
+	{
+		Debug.Log(string.Format("EYE Touch: {0}  {1}", collider.name, collider.gameObject.name));
+		
+		if (collider.name == "Hero") {
+			guiDialogMessage = Time.time;
+		}
+		else if (collider.name == "eye_monster" || collider.name == "eye_monster(Clone)") {
+			// Destroy(this) removes only this script, not the GameObject.
+			Destroy(this);
+		}
+	}
+	
+	void OnGUI ()
+	{
+		if (Time.time - guiDialogMessage < 1.8f) {
+			Vector3 eyePosition = Camera.main.WorldToScreenPoint(this.transform.position);
+			eyePosition.y = Screen.height - eyePosition.y;
+		
+			GUILayout.BeginArea(new Rect(eyePosition.x - 60, eyePosition.y - 20, 120, 120));
+			GUILayout.Box("Yum!");
+			GUILayout.EndArea();
+		}		
+	}
+
+}

@@ -1,0 +1,81 @@
+using UnityEngine;
+
+public class nav_monster : NBMonster {
+
+	/////////////Variables////////////
+
+	private Vector2 lastPlayerPos;
+	private float maxSpeed;
+	/// <summary>
+	/// Defaults to 0, so the bubble shows during the first 1.8 s of play.
+	/// </summary>
+	private float guiDialogMessage;
+	
+	private NavMeshAgent agent;
+	
+	protected override void Awake() {
+		base.Awake();
+		
+		this.agent = this.GetComponent<NavMeshAgent>();
+	}
+	
+	void Start () {
+		maxSpeed = 0.1f + Random.value * 0.1f;
+	}
+
+	void Update () {
+		var heroTransform = hero.transform.position;
+		var pos = this.transform.position;
+		
+		float baby_Angry = baby.curAngry;
+		
+		float attackDistance = 5f;
+		float distance = Vector3.Distance(heroTransform, pos);
+		// Only x and y (height) are compared, so motion along z alone is not noticed.
+		bool playerMoved = Mathf.Abs(lastPlayerPos.y - heroTransform.y) > 0.01f || Mathf.Abs(lastPlayerPos.x - heroTransform.x) > 0.01f;
+		bool attack = distance < attackDistance && playerMoved;
+		
+		if (baby_Angry <= 1.5f || attack) {
+			if (attack) {
+				baby_Angry = .1f;
+			}
+			
+			Debug.DrawLine(pos, heroTransform, Color.red, .01f);
+
+			// The else branch does not reset this, so the agent keeps heading to the last hero
+			// position it was given.
+			agent.destination = heroTransform;
+			
+			base.OnAngry();
+		} else {
+			base.OnNormal();
+		}
+		
+		lastPlayerPos.x = heroTransform.x;
+		lastPlayerPos.y = heroTransform.y;
+	}
+	
+	void OnTriggerEnter(Collider collider)
+	{
+		if (collider.name == "Hero") {
+			guiDialogMessage = Time.time;
+		}
+		else if (collider.name == "eye_monster" || collider.name == "eye_monster(Clone)") {
+			// Removes only this component. The GameObject and its agent remain.
+			Destroy(this);
+		}
+	}
+	
+	void OnGUI ()
+	{
+		if (Time.time - guiDialogMessage < 1.8f) {
+			Vector3 eyePosition = Camera.main.WorldToScreenPoint(this.transform.position);
+			eyePosition.y = Screen.height - eyePosition.y;
+		
+			GUILayout.BeginArea(new Rect(eyePosition.x - 60, eyePosition.y - 20, 120, 120));
+			GUILayout.Box("Yum!");
+			GUILayout.EndArea();
+		}		
+	}
+
+}
