@@ -87,7 +87,7 @@ public class SceneDataManager : NBGameMode {
 		actionTool = (int) SceneActions.ActionMakeEyeMonster;
 		
 		// Without a wrapper or children, spawnPoints stays null. Stars then go to random
-		// positions, and picking them up never triggers a win.
+		// positions.
 		if (spawnPointWrapper != null && spawnPointWrapper.childCount > 0) {
 			spawnPoints = spawnPointWrapper.GetComponentsInChildren<Transform>();
 		}
@@ -296,8 +296,8 @@ public class SceneDataManager : NBGameMode {
 			spawnedStars.Remove(star);
 		}
 
-		// A win applies only with spawn points. In random-position mode the round never ends here.
-		if (spawnPoints != null && spawnedStars.Count == 0) {
+		// The last star picked up wins, wherever the stars were placed.
+		if (spawnedStars.Count == 0) {
 			NBLevel.Instance.OnWin();
 		}
 	}

@@ -8,7 +8,8 @@ using Object = UnityEngine.Object;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Each job through the example's level 0. The mouse at (400, 340) points at (0, 3, 4), just behind the wall
-// north of the hero and 4.5 from him; (300, 300) at (-10, 3, 0), in his sight.
+// north of the hero and 4.5 from him; (300, 300) at (-10, 3, 0), in his sight. From (8, 1, 4) the hero sees
+// (0, 3, 4) and (3, 3, 4), with the east wall behind him.
 public class GameTests {
 	static NBHero Hero { get { return NBLevel.Instance.hero; } }
 	static string Mode { get { return NBGameManager.Instance.CurMode.name; } }
@@ -74,6 +75,10 @@ public class GameTests {
 		Assert.Equal(new Vector3(2, 3, 4), Summon<nav_monster>(1, 420, 340).transform.position);
 		Assert.Equal(new Vector3(-2, 3, 4), Summon<ear_monster>(2, 380, 340).transform.position);
 		Assert.Equal("3", GUILayout.boxes[1]);
+		Hero.transform.position = new Vector3(8, 1, 4);
+		Camera.main.GetComponent<TopDownCamera>().Target = Hero.transform;
+		Summon<nav_monster>(1, 350, 300);
+		Assert.Single(Object.FindObjectsOfType<nav_monster>());
 	}
 
 	[Fact]
@@ -82,6 +87,9 @@ public class GameTests {
 		PickUpStars(3);
 		Assert.Equal("WinScreen", Mode);
 		Assert.Empty(Stars());
+		Load(NoSpawnPoints);
+		PickUpStars(3);
+		Assert.Equal("WinScreen", Mode);
 	}
 
 	[Fact]
@@ -127,12 +135,10 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void EarChasesWhenTheBabyIsCalmSaysYumAndStopsWhenAnEyeTouchesIt() {
+	public void EarChasesWhenItHearsTheHeroOrTheBabyIsCalmSaysYumAndStopsWhenAnEyeTouchesIt() {
 		Load();
 		ear_monster ear = Summon<ear_monster>(2, 400, 340);
-		Hero.baby.curAngry = 1;
-		Run(2);
-		AssertColor(Color.red, ear);
+		AssertWaitsUntilHeardOrCalm(ear);
 		for (int frames = 0; frames < 500 && Mode != "LoseScreen"; frames++) Run(1);
 		Assert.Contains("Yum!", GUILayout.boxes);
 		Load();
@@ -154,7 +160,7 @@ public class GameTests {
 		Assert.NotEqual(new Vector3(0, 3, 4), eye.transform.position);
 		Load();
 		eye = Summon<eye_monster>(0, 400, 340);
-		Hero.transform.position = new Vector3(0, 1, 8);
+		Hero.transform.position = new Vector3(8, 1, 4);
 		Run(2);
 		AssertColor(Color.red, eye);
 		Hero.baby.curAngry = 1.8f;
@@ -167,13 +173,29 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void NavEarSteersToTheHeroWhenTheBabyIsCalm() {
+	public void NavEarSteersToTheHeroWhenItHearsHimOrTheBabyIsCalm() {
 		Load();
 		nav_monster nav = Summon<nav_monster>(1, 400, 340);
-		Hero.baby.curAngry = 1;
+		AssertWaitsUntilHeardOrCalm(nav);
+		Assert.DoesNotContain("Yum!", GUILayout.boxes);
 		Run(10);
-		AssertColor(Color.red, nav);
 		Assert.True(nav.transform.position.z < 4);
+	}
+
+	// an ear waits while the hero stands still, hears him walk along z, and chases whenever the baby is calm
+	static void AssertWaitsUntilHeardOrCalm(NBMonster ear) {
+		Run(5);
+		AssertColor(Color.white, ear);
+		Assert.Equal(new Vector3(0, 3, 4), ear.transform.position);
+		Input.vertical = -1;
+		Run(2);
+		AssertColor(Color.red, ear);
+		Input.vertical = 0;
+		Run(1);
+		AssertColor(Color.white, ear);
+		Hero.baby.curAngry = 1;
+		Run(1);
+		AssertColor(Color.red, ear);
 	}
 
 	[Fact]
