@@ -31,8 +31,8 @@ public class nav_monster : NBMonster {
 		
 		float attackDistance = 5f;
 		float distance = Vector3.Distance(heroTransform, pos);
-		// Only x and y (height) are compared, so motion along z alone is not noticed.
-		bool playerMoved = Mathf.Abs(lastPlayerPos.y - heroTransform.y) > 0.01f || Mathf.Abs(lastPlayerPos.x - heroTransform.x) > 0.01f;
+		// lastPlayerPos holds x and z, the ground plane.
+		bool playerMoved = Mathf.Abs(lastPlayerPos.y - heroTransform.z) > 0.01f || Mathf.Abs(lastPlayerPos.x - heroTransform.x) > 0.01f;
 		bool attack = distance < attackDistance && playerMoved;
 		
 		if (baby_Angry <= 1.5f || attack) {
@@ -52,7 +52,7 @@ public class nav_monster : NBMonster {
 		}
 		
 		lastPlayerPos.x = heroTransform.x;
-		lastPlayerPos.y = heroTransform.y;
+		lastPlayerPos.y = heroTransform.z;
 	}
 	
 	void OnTriggerEnter(Collider collider)
