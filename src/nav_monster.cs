@@ -7,9 +7,9 @@ public class nav_monster : NBMonster {
 	private Vector2 lastPlayerPos;
 	private float maxSpeed;
 	/// <summary>
-	/// Defaults to 0, so the bubble shows during the first 1.8 s of play.
+	/// Starting at -1.9 keeps Time.time minus it past the 1.8 s window, so no bubble shows at start.
 	/// </summary>
-	private float guiDialogMessage;
+	private float guiDialogMessage = -1.9f;
 	
 	private NavMeshAgent agent;
 	
