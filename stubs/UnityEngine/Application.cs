@@ -53,7 +53,7 @@ public static class Time {
 	public static float time;
 }
 
-public enum KeyCode { None, Escape = 27 }
+public enum KeyCode { Escape = 27 }
 
 public static class Input {
 	public static Vector3 mousePosition;
