@@ -69,9 +69,10 @@ public static class Physics {
 	internal static void Step() {
 		foreach (Rigidbody body in Object.FindObjectsOfType<Rigidbody>()) body.transform.position += body.velocity * Time.deltaTime;
 		foreach (NavMeshAgent agent in Object.FindObjectsOfType<NavMeshAgent>()) {
+			if (!agent.enabled || !agent.moving) continue;
 			Vector3 way = agent.destination - agent.transform.position;
 			float step = agent.speed * Time.deltaTime;
-			if (agent.enabled && agent.moving) agent.transform.position = way.magnitude <= step ? agent.destination : agent.transform.position + way * (step / way.magnitude);
+			agent.transform.position = way.magnitude <= step ? agent.destination : agent.transform.position + way * (step / way.magnitude);
 		}
 		Collider[] colliders = Object.FindObjectsOfType<Collider>();
 		HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
