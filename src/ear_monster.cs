@@ -66,8 +66,8 @@ public class ear_monster : NBMonster {
 			guiDialogMessage = Time.time;
 		}
 		else if (collider.name == "eye_monster" || collider.name == "eye_monster(Clone)") {
-			// Destroy(this) removes only this script, not the GameObject.
-			Destroy(this);
+			// An eye eats this monster, body and all.
+			Destroy(gameObject);
 		}
 	}
 	

@@ -61,8 +61,8 @@ public class nav_monster : NBMonster {
 			guiDialogMessage = Time.time;
 		}
 		else if (collider.name == "eye_monster" || collider.name == "eye_monster(Clone)") {
-			// Removes only this component. The GameObject and its agent remain.
-			Destroy(this);
+			// An eye eats this monster, body and all.
+			Destroy(gameObject);
 		}
 	}
 	

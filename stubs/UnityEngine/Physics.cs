@@ -94,9 +94,10 @@ public static class Physics {
 
 	private static bool Within(Vector3 d, Vector3 h) { return Math.Abs(d.x) < h.x && Math.Abs(d.y) < h.y && Math.Abs(d.z) < h.z; }
 
+	// Unity destroys at the frame's end, so both sides of a touch hear of it even if the first destroys one
 	private static void Enter(Collider self, Collider other) {
 		foreach (Component component in self.gameObject.components.ToArray()) {
-			if (component && self && other) component.Send("OnTriggerEnter", other);
+			if (component) component.Send("OnTriggerEnter", other);
 		}
 	}
 }
