@@ -322,7 +322,8 @@ public class SceneDataManager : NBGameMode {
 	{
 		Vector3 targetPosition = getMouseTarget();
 		
-		if (targetPosition.y > 0) {
+		// The hero is set in Awake, which the editor's scene view does not run.
+		if (targetPosition.y > 0 && hero != null) {
 			Color red = Color.red;
 			bool canPlace = CanPlaceThing(targetPosition);
 			if (canPlace) {
