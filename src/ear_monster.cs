@@ -17,7 +17,7 @@ public class ear_monster : NBMonster {
 	}
 
 	void Update () {
-		var heroTransform = hero.transform.position;
+		var heroPosition = hero.transform.position;
 		var pos = this.transform.position; //ear
 		
 		if (pos.y > 2)
@@ -25,14 +25,14 @@ public class ear_monster : NBMonster {
 			Debug.DrawLine(pos, new Vector3(pos.x, 0, pos.z), Color.black, .01f);
 		}
 		
-		Vector3 newRayDirection = heroTransform - pos;
+		Vector3 newRayDirection = heroPosition - pos;
 		
 		float baby_Angry = baby.curAngry;
 		
 		float attackDistance = 5f;
-		float distance = Vector3.Distance(heroTransform, pos);
+		float distance = Vector3.Distance(heroPosition, pos);
 		// lastPlayerPos holds x and z, the ground plane.
-		bool playerMoved = Mathf.Abs(lastPlayerPos.y - heroTransform.z) > 0.01f || Mathf.Abs(lastPlayerPos.x - heroTransform.x) > 0.01f;
+		bool playerMoved = Mathf.Abs(lastPlayerPos.y - heroPosition.z) > 0.01f || Mathf.Abs(lastPlayerPos.x - heroPosition.x) > 0.01f;
 		bool attack = distance < attackDistance && playerMoved;
 		
 		if (baby_Angry <= 1.5f || attack) {
@@ -40,7 +40,7 @@ public class ear_monster : NBMonster {
 				baby_Angry = .1f;
 			}
 			
-			Debug.DrawLine(pos, heroTransform, Color.red, .01f);
+			Debug.DrawLine(pos, heroPosition, Color.red, .01f);
 			
 			// E.g. anger 0.5 gives 1.0 times maxSpeed and anger 1.5 gives zero. An attack uses
 			// 0.1, which gives 1.4.
@@ -54,8 +54,8 @@ public class ear_monster : NBMonster {
 			base.OnNormal();
 		}
 		
-		lastPlayerPos.x = heroTransform.x;
-		lastPlayerPos.y = heroTransform.z;
+		lastPlayerPos.x = heroPosition.x;
+		lastPlayerPos.y = heroPosition.z;
 	}
 	
 	void OnTriggerEnter(Collider collider)

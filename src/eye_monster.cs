@@ -31,9 +31,9 @@ public class eye_monster : NBMonster {
 	void Update ()
 	{	
 		//Little bit of stuff we need, and when you need to access something repeatedly you should collect it into local variables
-		var heroTransform = hero.transform.position;
+		var heroPosition = hero.transform.position;
 		var pos = transform.position; //eye
-		Vector3 newRayDirection = heroTransform - pos;
+		Vector3 newRayDirection = heroPosition - pos;
 		
 
 		//Print on top - just a cosmetic/calibratin detail

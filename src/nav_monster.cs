@@ -24,15 +24,15 @@ public class nav_monster : NBMonster {
 	}
 
 	void Update () {
-		var heroTransform = hero.transform.position;
+		var heroPosition = hero.transform.position;
 		var pos = this.transform.position;
 		
 		float baby_Angry = baby.curAngry;
 		
 		float attackDistance = 5f;
-		float distance = Vector3.Distance(heroTransform, pos);
+		float distance = Vector3.Distance(heroPosition, pos);
 		// lastPlayerPos holds x and z, the ground plane.
-		bool playerMoved = Mathf.Abs(lastPlayerPos.y - heroTransform.z) > 0.01f || Mathf.Abs(lastPlayerPos.x - heroTransform.x) > 0.01f;
+		bool playerMoved = Mathf.Abs(lastPlayerPos.y - heroPosition.z) > 0.01f || Mathf.Abs(lastPlayerPos.x - heroPosition.x) > 0.01f;
 		bool attack = distance < attackDistance && playerMoved;
 		
 		if (baby_Angry <= 1.5f || attack) {
@@ -40,19 +40,19 @@ public class nav_monster : NBMonster {
 				baby_Angry = .1f;
 			}
 			
-			Debug.DrawLine(pos, heroTransform, Color.red, .01f);
+			Debug.DrawLine(pos, heroPosition, Color.red, .01f);
 
 			// The else branch does not reset this, so the agent keeps heading to the last hero
 			// position it was given.
-			agent.destination = heroTransform;
+			agent.destination = heroPosition;
 			
 			base.OnAngry();
 		} else {
 			base.OnNormal();
 		}
 		
-		lastPlayerPos.x = heroTransform.x;
-		lastPlayerPos.y = heroTransform.z;
+		lastPlayerPos.x = heroPosition.x;
+		lastPlayerPos.y = heroPosition.z;
 	}
 	
 	void OnTriggerEnter(Collider collider)
