@@ -228,12 +228,12 @@ public class SceneDataManager : NBGameMode {
 		if (!oneBoxLeft && spawnedStars.Count <= 1) {
 			print("one box left");
 			oneBoxLeft = true;
-			var hero = this.hero.GetComponent<ThirdPersonController>();
-			if (hero) {
+			var controller = this.hero.GetComponent<ThirdPersonController>();
+			if (controller) {
 				var runSpeed = 20;
-				hero.runSpeed = runSpeed;
-				hero.walkSpeed = runSpeed;
-				hero.trotSpeed = runSpeed;
+				controller.runSpeed = runSpeed;
+				controller.walkSpeed = runSpeed;
+				controller.trotSpeed = runSpeed;
 			}
 			this.hero.curVolume = 10f;
 			this.hero.baby.curAngry = 1f;
