@@ -313,9 +313,8 @@ public class SceneDataManager : NBGameMode {
 		
 		Ray newRay = new Ray(targetPosition, newRayDirection);
 		
-		// Casts from the target as far as the hero. Mask int.MinValue is bit 31 alone, so only
-		// colliders on layer 31 count.
-		return Physics.Raycast(newRay, out hit, newRayDirection.magnitude, int.MinValue);
+		// Casts from the target as far as the hero. Only colliders on layer 31 count.
+		return Physics.Raycast(newRay, out hit, newRayDirection.magnitude, 1 << 31);
 	}
 	
 	void OnDrawGizmos ()

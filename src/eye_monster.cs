@@ -44,9 +44,9 @@ public class eye_monster : NBMonster {
 		//Check to see whether a monster is hidden behind cover - if not engage immediately
 		RaycastHit hit = new RaycastHit();
 		Ray newRay = new Ray(pos, newRayDirection);
-		// Mask int.MinValue selects layer 31 only. Such a collider between the eye and the hero
+		// A collider on layer 31 between the eye and the hero
 		// keeps the eye idle unless the hero is tantrumming.
-		if (Physics.Raycast(newRay, out hit, newRayDirection.magnitude, int.MinValue) && !hero.isTantrumming)
+		if (Physics.Raycast(newRay, out hit, newRayDirection.magnitude, 1 << 31) && !hero.isTantrumming)
 		{
 			base.OnNormal();
 			return;
