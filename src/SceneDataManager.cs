@@ -10,9 +10,6 @@ public class SceneDataManager : NBGameMode {
 
 	/////////////Prefabs////////////
 	public GameObject prefabStoneWall;
-	/// <summary>
-	/// GetComponentsInChildren also returns the wrapper's own Transform, as element 0.
-	/// </summary>
 	public GameObject prefabEarMonster;		//Prefab of an Ear Monster NPC
 	public GameObject prefabEyeMonster;		//Prefab of an Eye Monster NPC
 	public GameObject prefabStar;			// Prefab of the Star
@@ -61,6 +58,7 @@ public class SceneDataManager : NBGameMode {
 	public Transform spawnPointWrapper;
 	/// <summary>
 	/// The system's spawn points
+	/// GetComponentsInChildren also returns the wrapper's own Transform, as element 0.
 	/// </summary>
 	private Transform[] spawnPoints;
 
