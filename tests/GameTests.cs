@@ -7,7 +7,7 @@ using Object = UnityEngine.Object;
 // the engine stand-in keeps one world, so the tests take turns
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each job through the example's level 0. The mouse at (400, 340) points at (0, 3, 4), just behind the wall
+// The game played through the example's level 0. The mouse at (400, 340) points at (0, 3, 4), just behind the wall
 // north of the hero and 4.5 from him; (300, 300) at (-10, 3, 0), in his sight. From (8, 1, 4) the hero sees
 // (0, 3, 4) and (3, 3, 4), with the east wall behind him.
 public class GameTests {
@@ -49,7 +49,7 @@ public class GameTests {
 
 	static void AssertColor(Color color, Component monster) { Assert.Equal(color, monster.renderer.material.color); }
 
-	// jobs ---------------------------------------------------------------
+	// play ---------------------------------------------------------------
 	[Fact]
 	public void StartPutsStarsOnDistinctSpawnPointsOrAtRandom() {
 		Load();
