@@ -58,7 +58,6 @@ public class SceneDataManager : NBGameMode {
 	public Transform spawnPointWrapper;
 	/// <summary>
 	/// The system's spawn points
-	/// GetComponentsInChildren also returns the wrapper's own Transform, as element 0.
 	/// </summary>
 	private Transform[] spawnPoints;
 
@@ -86,6 +85,7 @@ public class SceneDataManager : NBGameMode {
 		
 		// Without a wrapper or children, spawnPoints stays null. Stars then go to random
 		// positions.
+		// GetComponentsInChildren also returns the wrapper's own Transform, as element 0.
 		if (spawnPointWrapper != null && spawnPointWrapper.childCount > 0) {
 			spawnPoints = spawnPointWrapper.GetComponentsInChildren<Transform>();
 		}
